@@ -1981,8 +1981,8 @@ namespace windows_cockpit
                             var image = new MagickImage(OPERATION_PARA);
                             MagickImageInfo QResize = new MagickImageInfo();
                             QResize.Read(OPERATION_PARA);
-                            int iWidth2 = QResize.Width;
-                            int iHeight2 = QResize.Height;
+                            int iWidth2 = (int)QResize.Width;
+                            int iHeight2 = (int)QResize.Height;
 
                             // For the avatar, the image is first fitted inside 512x512 keeping its
                             // aspect ratio. The short side is then scaled to 512 and the centre is
@@ -2028,7 +2028,7 @@ namespace windows_cockpit
                             // ratio. Example: a 1080-pixel-high image becomes 540 high.
                             iHeight = checked((int)Math.Round(QResize2.Height / (double)2));
 
-                            image.Resize(0, iHeight);
+                            image.Resize(0, (uint)iHeight);
 
                             image.Write(outImage);
 
@@ -2054,8 +2054,8 @@ namespace windows_cockpit
                             MagickImageInfo QResize = new MagickImageInfo();
                             QResize.Read(OPERATION_PARA);
 
-                            int OriginalWidth = QResize.Width;
-                            int OriginalHeight = QResize.Height;
+                            int OriginalWidth = (int)QResize.Width;
+                            int OriginalHeight = (int)QResize.Height;
 
                             // Parts may contain spaces, as in the default "100, 100, 100, 100";
                             // Conversions.ToInteger ignores surrounding whitespace.
@@ -2070,7 +2070,7 @@ namespace windows_cockpit
                             // − right) × (height − top − bottom). Example: a 1000x800 image with
                             // 100 on every side gives 800x600 at (100, 100). checked turns
                             // overflow into an exception.
-                            var geometry = checked(new MagickGeometry(Conversions.ToInteger(offsetCrop[0]), Conversions.ToInteger(offsetCrop[1]), OriginalWidth - (Conversions.ToInteger(offsetCrop[2]) + Conversions.ToInteger(offsetCrop[0])), OriginalHeight - (Conversions.ToInteger(offsetCrop[3]) + Conversions.ToInteger(offsetCrop[1]))));
+                            var geometry = checked(new MagickGeometry(Conversions.ToInteger(offsetCrop[0]), Conversions.ToInteger(offsetCrop[1]), (uint)(OriginalWidth - (Conversions.ToInteger(offsetCrop[2]) + Conversions.ToInteger(offsetCrop[0]))), (uint)(OriginalHeight - (Conversions.ToInteger(offsetCrop[3]) + Conversions.ToInteger(offsetCrop[1])))));
 
                             image.Crop(geometry);
 
@@ -2107,7 +2107,7 @@ namespace windows_cockpit
                             // gives 400.5, rounded to 400 by banker's rounding.
                             iHeight = checked((int)Math.Round(QResize2.Height * iPercent / (double)100));
 
-                            image.Resize(0, iHeight);
+                            image.Resize(0, (uint)iHeight);
                             image.Write(outImage);
 
                             TaskComplete = true;
@@ -2137,7 +2137,7 @@ namespace windows_cockpit
 
                             var image = new MagickImage(OPERATION_PARA);
 
-                            image.Resize(iHeight, 0);
+                            image.Resize((uint)iHeight, 0);
                             image.Write(outImage);
 
                             TaskComplete = true;
@@ -2165,7 +2165,7 @@ namespace windows_cockpit
 
                             var image = new MagickImage(OPERATION_PARA);
 
-                            image.Resize(0, iHeight);
+                            image.Resize(0, (uint)iHeight);
                             image.Write(outImage);
 
                             TaskComplete = true;
@@ -2190,8 +2190,8 @@ namespace windows_cockpit
                             //read width height
                             MagickImageInfo QResize = new MagickImageInfo();
                             QResize.Read(OPERATION_PARA);
-                            int OriginalWidth = QResize.Width;
-                            int OriginalHeight = QResize.Height;
+                            int OriginalWidth = (int)QResize.Width;
+                            int OriginalHeight = (int)QResize.Height;
 
                             string[] offsetCrop = Strings.Split(this.PARA[1], ",", -1, CompareMethod.Binary);
                             if (offsetCrop.Length != 4)
@@ -2207,7 +2207,7 @@ namespace windows_cockpit
                             // filled with PARA[2] (black if empty). The original is drawn at the x
                             // and y offset. Example: 1000x800 with "300, 300, 200, 200" gives
                             // 1300x1100 with the image at (200, 200).
-                            var geometry = checked(new MagickImage(new MagickColor(this.PARA[2]), OriginalWidth + Conversions.ToInteger(offsetCrop[0]), OriginalHeight + Conversions.ToInteger(offsetCrop[1])));
+                            var geometry = checked(new MagickImage(new MagickColor(this.PARA[2]), (uint)(OriginalWidth + Conversions.ToInteger(offsetCrop[0])), (uint)(OriginalHeight + Conversions.ToInteger(offsetCrop[1]))));
                             geometry.Composite(image, Conversions.ToInteger(offsetCrop[2]), Conversions.ToInteger(offsetCrop[3]), CompositeOperator.SrcOver);
 
                             geometry.Write(outImage);
@@ -2338,7 +2338,7 @@ namespace windows_cockpit
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
                             var image = new MagickImage(OPERATION_PARA);
-                            image.Resize(0, iHeight);
+                            image.Resize(0, (uint)iHeight);
 
                             image.Write(outImage);
 

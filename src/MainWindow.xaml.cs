@@ -241,9 +241,8 @@ namespace windows_cockpit
                 // them as a target path, date format, translation language or script text.
                 this.PARA[1] = Conversions.ToString(NewLateBinding.LateIndexGet(this.INPUT_ARGS, new object[] { 3 }, null));
                 this.PARA[2] = Conversions.ToString(NewLateBinding.LateIndexGet(this.INPUT_ARGS, new object[] { 4 }, null));
-                // EXECUTE_EVENT is async void; it runs synchronously only up to its first await.
-                // In the translate branch, the Shutdown below can be reached while the request is
-                // still running.
+                // EXECUTE_EVENT runs the whole action before it returns, so an exception from it
+                // ends in the catch below.
                 this.EXECUTE_EVENT(Conversions.ToString(NewLateBinding.LateIndexGet(this.INPUT_ARGS, new object[] { 1 }, null)));
                 // The sound plays only after EXECUTE_EVENT returns, and CONFIRM_SOUND blocks for a
                 // second so the sound is heard before shutdown.
@@ -286,8 +285,10 @@ namespace windows_cockpit
             this.Left = left;
             this.WindowState = System.Windows.WindowState.Normal;
             this.Show();
+            // Lets the dispatcher lay out and render the window once; Thread.Sleep then blocks it
+            // for the wait.
+            this.Dispatcher.Invoke(() => { }, System.Windows.Threading.DispatcherPriority.Background);
             System.Media.SystemSounds.Beep.Play();
-            // Thread.Sleep blocks the dispatcher, so the window may not repaint during the wait.
             System.Threading.Thread.Sleep(TimeSpan.FromSeconds(6.0));
             System.Windows.Application.Current.Shutdown();
         }
@@ -296,7 +297,7 @@ namespace windows_cockpit
         /// Dispatches on the exact, case-sensitive action code. The codes are independent if-blocks
         /// rather than else-if, so adding a code that matches two blocks would run both.
         /// </summary>
-        public async void EXECUTE_EVENT(string INPUT_CODE)
+        public void EXECUTE_EVENT(string INPUT_CODE)
         {
 
             if (INPUT_CODE == "TO_FULLSCREEN")
@@ -340,7 +341,7 @@ namespace windows_cockpit
                     string inputText = Conversions.ToString(this.SelectedItems);
                     // PARA[1], from argument 3, is passed as the target language. Task.Run keeps
                     // the blocking .Result calls inside GOOGLE_TRANSLATE off the UI thread.
-                    PARA[1] = await Task.Run(() => GOOGLE_TRANSLATE(inputText, PARA[1]));
+                    PARA[1] = Task.Run(() => GOOGLE_TRANSLATE(inputText, PARA[1])).Result;
                 }
                 Interaction.InputBox("Google Translate", "Google Translate", PARA[1]);
             }
@@ -633,24 +634,23 @@ namespace windows_cockpit
 
             if (INPUT_CODE == "SCREENSHOT_WINDOW_PNG")
             {
-                this.MAKE_SCREENSHOT_FROM_WINDOW(this.PARA[1], true);
+                this.MAKE_SCREENSHOT_FROM_WINDOW(this.PARA[1], false);
             }
 
             if (INPUT_CODE == "SCREENSHOT_DESKTOP_1_PNG")
             {
-                // The _PNG codes also pass true, so they behave exactly like the plain desktop
-                // codes above.
-                this.MAKE_SCREENSHOT_FROM_DESKTOP(this.PARA[1], 1, true);
+                // The _PNG codes pass false, so the image is saved as a PNG file in PARA[1].
+                this.MAKE_SCREENSHOT_FROM_DESKTOP(this.PARA[1], 1, false);
             }
 
             if (INPUT_CODE == "SCREENSHOT_DESKTOP_2_PNG")
             {
-                this.MAKE_SCREENSHOT_FROM_DESKTOP(this.PARA[1], 2, true);
+                this.MAKE_SCREENSHOT_FROM_DESKTOP(this.PARA[1], 2, false);
             }
 
             if (INPUT_CODE == "SCREENSHOT_DESKTOP_3_PNG")
             {
-                this.MAKE_SCREENSHOT_FROM_DESKTOP(this.PARA[1], 3, true);
+                this.MAKE_SCREENSHOT_FROM_DESKTOP(this.PARA[1], 3, false);
             }
 
             if (INPUT_CODE == "SET_EXPLORER_FULLSCREEN")
@@ -660,6 +660,7 @@ namespace windows_cockpit
 
             if (INPUT_CODE == "SHORTCUT")
             {
+                this.GET_SELECTED_CLIPBOARD_FILES();
                 this.CREATE_DESKTOP_SHORTCUT();
             }
 
@@ -2490,8 +2491,9 @@ namespace windows_cockpit
             {
                 if (Operators.CompareString(theprocess.MainWindowTitle, "", false) != 0)
                 {
-                    // GetWindowPlacement expects Length set to the struct size; here it stays 0.
+                    // GetWindowPlacement expects Length set to the struct size.
                     WINDOWPLACEMENT placement = default(WINDOWPLACEMENT);
+                    placement.Length = Marshal.SizeOf(placement);
                     GetWindowPlacement(theprocess.MainWindowHandle, ref placement);
                     if (MINIMIZED == true)
                     {
@@ -2617,9 +2619,8 @@ namespace windows_cockpit
             markWindow.Activate();
             markWindow.Show();
 
-            // The returned task is neither awaited nor stored, so this line does not delay
-            // anything.
-            Task.Delay(TimeSpan.FromSeconds(0.5));
+            // Waits half a second so the marker is seen before the process ends.
+            Task.Delay(TimeSpan.FromSeconds(0.5)).Wait();
         }
 
         /// <summary>

@@ -218,7 +218,7 @@ namespace windows_cockpit
         private void MainWindow_Initialized(object sender, System.EventArgs e)
         {
             // A "FIRSTBOOT" code ends the process at once, before anything else is read.
-            if (Operators.CompareString(System.Environment.GetCommandLineArgs()[1], "FIRSTBOOT", false) == 0)
+            if (Operators.CompareString(System.Environment.GetCommandLineArgs().ElementAtOrDefault(1), "FIRSTBOOT", false) == 0)
             {
                 System.Windows.Application.Current.Shutdown();
                 return;
@@ -271,7 +271,7 @@ namespace windows_cockpit
         {
             // The heading repeats the action code from argument 1, so INPUT_ARGS must already be
             // set before this is called.
-            this.ERROR_TEXT_A.Text = Conversions.ToString(Operators.ConcatenateObject("ERROR ", NewLateBinding.LateIndexGet(this.INPUT_ARGS, new object[] { 1 }, null)));
+            this.ERROR_TEXT_A.Text = Conversions.ToString(Operators.ConcatenateObject("ERROR ", ((string[])this.INPUT_ARGS).ElementAtOrDefault(1)));
             this.ERROR_TEXT_B.Text = EX_MSG;
             this.ShowInTaskbar = true;
             double height = System.Windows.SystemParameters.WorkArea.Height;
@@ -695,7 +695,10 @@ namespace windows_cockpit
                 {
                     return;
                 }
-                this.GET_SELECTED_CLIPBOARD_TEXT();
+                if (!this.GET_SELECTED_CLIPBOARD_TEXT())
+                {
+                    return;
+                }
                 this.PARA[1] = Conversions.ToString(this.SelectedItems);
                 // The clipboard text is joined directly to the name with no separator, so the text
                 // must end in a path separator. Example: "C:\Data\" plus "New" gives
@@ -1179,6 +1182,8 @@ namespace windows_cockpit
                 }
 
                 doc.SaveToFile(SaveInvoiceAs);
+                doc.Close();
+                Array.ForEach(docs, d => d.Close());
             }
             catch (System.Exception ex)
             {
@@ -1227,8 +1232,8 @@ namespace windows_cockpit
         public void MOVE_FILES_TO()
         {
             // Doubled backslashes are collapsed, so a path passed as "D:\\Backup" on the command
-            // line still resolves.
-            string NewPath = Strings.Replace(this.PARA[1], @"\\", @"\", 1, -1, CompareMethod.Binary);
+            // line still resolves; the leading "\\" of a UNC path is kept.
+            string NewPath = Regex.Replace(this.PARA[1], @"(?<=.)\\+", @"\");
             if (!System.IO.Directory.Exists(NewPath))
             {
                 this.ERROR_MSG("Directory [" + NewPath + "] is not available or reachable");
@@ -1236,7 +1241,7 @@ namespace windows_cockpit
             }
             // pTo needs a double-null terminator; the marshaller adds the second null after the
             // one appended here.
-            string OPERATION_PARA = Strings.Replace(this.PARA[1], @"\\", @"\", 1, -1, CompareMethod.Binary) + "\0";
+            string OPERATION_PARA = Regex.Replace(this.PARA[1], @"(?<=.)\\+", @"\") + "\0";
 
             try
             {
@@ -1282,7 +1287,7 @@ namespace windows_cockpit
         /// </summary>
         public void COPY_FILES_BACKUP_TO()
         {
-            string NewPath = Strings.Replace(this.PARA[1], @"\\", @"\", 1, -1, CompareMethod.Binary);
+            string NewPath = Regex.Replace(this.PARA[1], @"(?<=.)\\+", @"\");
             if (!System.IO.Directory.Exists(NewPath))
             {
                 this.ERROR_MSG("Directory [" + NewPath + "] is not available or reachable");
@@ -1304,7 +1309,7 @@ namespace windows_cockpit
                 string text = now.ToString(timeFormat, new CultureInfo(name));
                 // The timestamp is appended directly to PARA[1], so PARA[1] must end in a
                 // backslash for the folder to be created inside it.
-                string folderName = Strings.Replace(this.PARA[1], @"\\", @"\", 1, -1, CompareMethod.Binary) + text;
+                string folderName = Regex.Replace(this.PARA[1], @"(?<=.)\\+", @"\") + text;
                 // CreateDirectory does nothing if the folder already exists, so two runs within
                 // the same second share one folder.
                 FileSystem.CreateDirectory(folderName);
@@ -1343,14 +1348,14 @@ namespace windows_cockpit
         /// </summary>
         public void COPY_FILES_TO()
         {
-            string NewPath = Strings.Replace(this.PARA[1], @"\\", @"\", 1, -1, CompareMethod.Binary);
+            string NewPath = Regex.Replace(this.PARA[1], @"(?<=.)\\+", @"\");
             if (!System.IO.Directory.Exists(NewPath))
             {
                 this.ERROR_MSG("Directory [" + NewPath + "] is not available or reachable");
                 return;
             }
 
-            string OPERATION_PARA = Strings.Replace(this.PARA[1], @"\\", @"\", 1, -1, CompareMethod.Binary) + "\0";
+            string OPERATION_PARA = Regex.Replace(this.PARA[1], @"(?<=.)\\+", @"\") + "\0";
             try
             {
                 Thread.Sleep(500);
@@ -1623,7 +1628,11 @@ namespace windows_cockpit
                         // The pattern is applied to the whole name, extension included.
                         string ReplaceFoldername = this.REG_EX(foldername, this.PARA[1], this.PARA[2]);
                         string Filepath = Conversions.ToString(Operators.ConcatenateObject(Path.GetDirectoryName(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null))), "\\"));
-                        System.IO.Directory.Move(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { iCount }, null)), Conversions.ToString(Operators.ConcatenateObject(Filepath, ReplaceFoldername)));
+                        // Directory.Move refuses an unchanged name, so such a folder is left as it is.
+                        if (Operators.CompareString(ReplaceFoldername, foldername, false) != 0)
+                        {
+                            System.IO.Directory.Move(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { iCount }, null)), Conversions.ToString(Operators.ConcatenateObject(Filepath, ReplaceFoldername)));
+                        }
                         ACTIV = true;
                     }
                     else
@@ -1979,7 +1988,7 @@ namespace windows_cockpit
                             // would be changed as well.
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
                             MagickImageInfo QResize = new MagickImageInfo();
                             QResize.Read(OPERATION_PARA);
                             int iWidth2 = (int)QResize.Width;
@@ -2021,7 +2030,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
                             MagickImageInfo QResize2 = new MagickImageInfo();
                             QResize2.Read(OPERATION_PARA);
 
@@ -2050,7 +2059,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
 
                             MagickImageInfo QResize = new MagickImageInfo();
                             QResize.Read(OPERATION_PARA);
@@ -2094,7 +2103,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
                             MagickImageInfo QResize2 = new MagickImageInfo();
                             QResize2.Read(OPERATION_PARA);
 
@@ -2136,7 +2145,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
 
                             image.Resize((uint)iHeight, 0);
                             image.Write(outImage);
@@ -2164,7 +2173,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
 
                             image.Resize(0, (uint)iHeight);
                             image.Write(outImage);
@@ -2186,7 +2195,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
 
                             //read width height
                             MagickImageInfo QResize = new MagickImageInfo();
@@ -2208,7 +2217,7 @@ namespace windows_cockpit
                             // filled with PARA[2] (black if empty). The original is drawn at the x
                             // and y offset. Example: 1000x800 with "300, 300, 200, 200" gives
                             // 1300x1100 with the image at (200, 200).
-                            var geometry = checked(new MagickImage(new MagickColor(this.PARA[2]), (uint)(OriginalWidth + Conversions.ToInteger(offsetCrop[0])), (uint)(OriginalHeight + Conversions.ToInteger(offsetCrop[1]))));
+                            using var geometry = checked(new MagickImage(new MagickColor(this.PARA[2]), (uint)(OriginalWidth + Conversions.ToInteger(offsetCrop[0])), (uint)(OriginalHeight + Conversions.ToInteger(offsetCrop[1]))));
                             geometry.Composite(image, Conversions.ToInteger(offsetCrop[2]), Conversions.ToInteger(offsetCrop[3]), CompositeOperator.SrcOver);
 
                             geometry.Write(outImage);
@@ -2238,7 +2247,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
                             // Rotations that are not multiples of 90 enlarge the canvas to fit the
                             // rotated image.
                             image.Rotate(Conversions.ToDouble(this.PARA[1]));
@@ -2260,7 +2269,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
                             // Flip mirrors vertically (top to bottom) and Flop mirrors
                             // horizontally, as defined in ImageMagick.
                             image.Flip();
@@ -2282,7 +2291,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
                             image.Flop();
                             image.Write(outImage);
 
@@ -2314,7 +2323,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
                             // The values are percentages, as the prompt's -99 to 99 range
                             // suggests.
                             image.BrightnessContrast((Percentage)valBright, (Percentage)valContrast);
@@ -2338,7 +2347,7 @@ namespace windows_cockpit
                         {
                             string outImage = Strings.Replace(OPERATION_PARA, fileExt, resizeID + fileExt, 1, -1, CompareMethod.Binary);
 
-                            var image = new MagickImage(OPERATION_PARA);
+                            using var image = new MagickImage(OPERATION_PARA);
                             image.Resize(0, (uint)iHeight);
 
                             image.Write(outImage);
@@ -2386,7 +2395,7 @@ namespace windows_cockpit
                         // IMAGE_RESIZE.
                         string outImage = Strings.Replace(OPERATION_PARA, fileExt, "." + TARGET_FORMAT, 1, -1, CompareMethod.Binary);
 
-                        var image = new MagickImage(OPERATION_PARA);
+                        using var image = new MagickImage(OPERATION_PARA);
                         image.Quality = 100;
 
                         if (Operators.CompareString(TARGET_FORMAT, "png", false) == 0)

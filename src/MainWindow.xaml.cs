@@ -1241,7 +1241,7 @@ namespace windows_cockpit
             }
             // pTo needs a double-null terminator; the marshaller adds the second null after the
             // one appended here.
-            string OPERATION_PARA = Regex.Replace(this.PARA[1], @"(?<=.)\\+", @"\") + "\0";
+            string OPERATION_PARA = NewPath + "\0";
 
             try
             {
@@ -1309,7 +1309,7 @@ namespace windows_cockpit
                 string text = now.ToString(timeFormat, new CultureInfo(name));
                 // The timestamp is appended directly to PARA[1], so PARA[1] must end in a
                 // backslash for the folder to be created inside it.
-                string folderName = Regex.Replace(this.PARA[1], @"(?<=.)\\+", @"\") + text;
+                string folderName = NewPath + text;
                 // CreateDirectory does nothing if the folder already exists, so two runs within
                 // the same second share one folder.
                 FileSystem.CreateDirectory(folderName);
@@ -1355,7 +1355,7 @@ namespace windows_cockpit
                 return;
             }
 
-            string OPERATION_PARA = Regex.Replace(this.PARA[1], @"(?<=.)\\+", @"\") + "\0";
+            string OPERATION_PARA = NewPath + "\0";
             try
             {
                 Thread.Sleep(500);

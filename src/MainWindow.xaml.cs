@@ -255,8 +255,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nCannot Execute");
+                this.ERROR_MSG(ex.Message + "\r\nCannot Execute");
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -423,8 +422,7 @@ namespace windows_cockpit
                 catch (System.Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    System.Exception ex2 = ex;
-                    this.ERROR_MSG(ex2.Message + "\r\nWrong Input/Pattern\r\n" + PARA[2]);
+                    this.ERROR_MSG(ex.Message + "\r\nWrong Input/Pattern\r\n" + PARA[2]);
                     ProjectData.ClearProjectError();
                 }
                 return;
@@ -782,8 +780,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG("E-Mail Client Error\r\n" + ex2.Message);
+                this.ERROR_MSG("E-Mail Client Error\r\n" + ex.Message);
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -899,8 +896,7 @@ namespace windows_cockpit
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
-                this.ERROR_MSG("Screenshot Error\r\n" + ex2.Message);
+                this.ERROR_MSG("Screenshot Error\r\n" + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -993,8 +989,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG("Screenshot Error\r\n" + ex2.Message);
+                this.ERROR_MSG("Screenshot Error\r\n" + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1057,8 +1052,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nScreenshot Error\r\n" + UserPath);
+                this.ERROR_MSG(ex.Message + "\r\nScreenshot Error\r\n" + UserPath);
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1119,8 +1113,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nCannot Execute Error");
+                this.ERROR_MSG(ex.Message + "\r\nCannot Execute Error");
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1188,8 +1181,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nCannot Execute Error");
+                this.ERROR_MSG(ex.Message + "\r\nCannot Execute Error");
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1218,8 +1210,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nOperation with Printer [" + FullName + "] canceled or not possible");
+                this.ERROR_MSG(ex.Message + "\r\nOperation with Printer [" + FullName + "] canceled or not possible");
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1275,8 +1266,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nOperation to [" + OPERATION_PARA + "] canceled or not possible");
+                this.ERROR_MSG(ex.Message + "\r\nOperation to [" + OPERATION_PARA + "] canceled or not possible");
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1336,8 +1326,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nOperation to [" + OPERATION_PARA + "] canceled or not possible");
+                this.ERROR_MSG(ex.Message + "\r\nOperation to [" + OPERATION_PARA + "] canceled or not possible");
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1381,8 +1370,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nOperation to [" + OPERATION_PARA + "] canceled or not possible");
+                this.ERROR_MSG(ex.Message + "\r\nOperation to [" + OPERATION_PARA + "] canceled or not possible");
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1511,8 +1499,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nWrong Input/Pattern\r\n" + PATTERN);
+                this.ERROR_MSG(ex.Message + "\r\nWrong Input/Pattern\r\n" + PATTERN);
                 ProjectData.ClearProjectError();
             }
             return r;
@@ -1542,8 +1529,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nCannot Extract Zip File");
+                this.ERROR_MSG(ex.Message + "\r\nCannot Extract Zip File");
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1599,8 +1585,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nCannot Make Zip File\r\n" + OUTPUT);
+                this.ERROR_MSG(ex.Message + "\r\nCannot Make Zip File\r\n" + OUTPUT);
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1653,8 +1638,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nCannot Execute");
+                this.ERROR_MSG(ex.Message + "\r\nCannot Execute");
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -1702,8 +1686,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nWrong Date Format: " + DATE_FORMAT);
+                this.ERROR_MSG(ex.Message + "\r\nWrong Date Format: " + DATE_FORMAT);
                 ProjectData.ClearProjectError();
             }
             return r;
@@ -1814,7 +1797,6 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
                 flag = false;
                 ProjectData.ClearProjectError();
             }
@@ -2365,8 +2347,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG("Cannot Execute Image Operation (Wrong Parameter)\r\n" + ex2.Message);
+                this.ERROR_MSG("Cannot Execute Image Operation (Wrong Parameter)\r\n" + ex.Message);
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -2438,8 +2419,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nCannot Execute Image Convert\r\n" + OPERATION_PARA);
+                this.ERROR_MSG(ex.Message + "\r\nCannot Execute Image Convert\r\n" + OPERATION_PARA);
                 System.Windows.Application.Current.Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -2659,8 +2639,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nShortcut Error");
+                this.ERROR_MSG(ex.Message + "\r\nShortcut Error");
                 ProjectData.ClearProjectError();
             }
         }
@@ -2741,8 +2720,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nShortcut Error");
+                this.ERROR_MSG(ex.Message + "\r\nShortcut Error");
                 ProjectData.ClearProjectError();
             }
         }
@@ -2816,8 +2794,7 @@ namespace windows_cockpit
             catch (System.Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                System.Exception ex2 = ex;
-                this.ERROR_MSG(ex2.Message + "\r\nCannot detect UNC Path: " + sFilePath);
+                this.ERROR_MSG(ex.Message + "\r\nCannot detect UNC Path: " + sFilePath);
                 r = sFilePath;
                 ProjectData.ClearProjectError();
             }

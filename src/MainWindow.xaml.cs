@@ -1084,9 +1084,8 @@ namespace windows_cockpit
                     }
 
                 }
-                int iBLoop2 = Conversions.ToInteger(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
 
-                for (var iCount = 0; iCount <= iBLoop2; iCount = checked(iCount + 1))
+                for (var iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1))
                 {
                     var inputStringPDF = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
 
@@ -1155,10 +1154,9 @@ namespace windows_cockpit
 
                 // One document is kept per input. All of them stay open until the merged file is
                 // saved, because InsertPageRange reads from them.
-                PdfDocument[] docs = new PdfDocument[checked(Conversions.ToInteger(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1)) + 1)];
+                PdfDocument[] docs = new PdfDocument[checked(iBLoop + 1)];
 
-                int iBLoop4 = Conversions.ToInteger(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
-                for (var iCount = 0; iCount <= iBLoop4; iCount = checked(iCount + 1))
+                for (var iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1))
                 {
                     docs[Conversions.ToInteger(Conversion.Val(iCount))] = new PdfDocument(NewLateBinding.LateIndexGet(SelectedItems, new object[]
                     {
@@ -1167,8 +1165,7 @@ namespace windows_cockpit
                 }
 
                 PdfDocument doc = new PdfDocument();
-                int iBLoop23 = Conversions.ToInteger(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
-                for (var iCount = 0; iCount <= iBLoop23; iCount = checked(iCount + 1))
+                for (var iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1))
                 {
                     // The page range is inclusive: 0 to Count-1 copies every page.
                     doc.InsertPageRange(docs[Conversions.ToInteger(Conversion.Val(iCount))], 0, checked(docs[Conversions.ToInteger(Conversion.Val(iCount))].Pages.Count - 1));
@@ -1957,8 +1954,8 @@ namespace windows_cockpit
                 if (Operators.CompareString(INPUT_SIZE, "AVATAR", false) == 0)
                 {
                     //RESIZE AVATAR
-                    long iBLoop2 = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
-                    for (long iCount = 0; iCount <= iBLoop2; iCount = checked(iCount + 1L))
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2002,8 +1999,8 @@ namespace windows_cockpit
                 else if (Operators.CompareString(INPUT_SIZE, "50%", false) == 0)
                 {
                     //RESIZE BY 50% WIDTH/HEIGHT
-                    long iBLoop3 = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
-                    for (long iCount = 0; iCount <= iBLoop3; iCount = checked(iCount + 1L))
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2031,8 +2028,8 @@ namespace windows_cockpit
                 else if (Operators.CompareString(INPUT_SIZE, "CROP", false) == 0)
                 {
                     //RESIZE BY CROP OFFSET LEFT/TOP/RIGHT/BOTTOM
-                    long iBLoop8 = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
-                    for (long iCount = 0; iCount <= iBLoop8; iCount = checked(iCount + 1L))
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2075,8 +2072,8 @@ namespace windows_cockpit
                 else if (Operators.CompareString(INPUT_SIZE, "PERCENT", false) == 0)
                 {
                     // RESIZE BY PERCENTAGE XXX PERCENT
-                    long iBLoop5 = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
-                    for (long iCount = 0; iCount <= iBLoop5; iCount = checked(iCount + 1L))
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2116,9 +2113,9 @@ namespace windows_cockpit
                         this.ERROR_MSG("Incorrect Size! allowed is: >1");
                         return;
                     }
-                    long iBLoop4 = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
 
-                    for (long iCount = 0; iCount <= iBLoop4; iCount = checked(iCount + 1L))
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2144,9 +2141,9 @@ namespace windows_cockpit
                         this.ERROR_MSG("Incorrect Size! allowed is: >1");
                         return;
                     }
-                    long iBLoop6 = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
 
-                    for (long iCount = 0; iCount <= iBLoop6; iCount = checked(iCount + 1L))
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2166,9 +2163,9 @@ namespace windows_cockpit
                 }
                 else if (Operators.CompareString(INPUT_SIZE, "EXTEND", false) == 0)
                 {
-                    long iBLoop5_ = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
 
-                    for (long iCount = 0; iCount <= iBLoop5_; iCount = checked(iCount + 1L))
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2218,9 +2215,9 @@ namespace windows_cockpit
                         this.ERROR_MSG("Incorrect Rotate Value! > " + this.PARA[1]);
                         return;
                     }
-                    long iBLoop9_ = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
 
-                    for (long iCount = 0; iCount <= iBLoop9_; iCount = checked(iCount + 1L))
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2241,8 +2238,8 @@ namespace windows_cockpit
                 }
                 else if (Operators.CompareString(INPUT_SIZE, "FLIP", false) == 0)
                 {
-                    long iBLoop10 = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
-                    for (long iCount = 0; iCount <= iBLoop10; iCount = checked(iCount + 1L))
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2263,8 +2260,8 @@ namespace windows_cockpit
                 }
                 else if (Operators.CompareString(INPUT_SIZE, "FLOP", false) == 0)
                 {
-                    long iBLoop12 = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
-                    for (long iCount = 0; iCount <= iBLoop12; iCount = checked(iCount + 1L))
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2295,8 +2292,8 @@ namespace windows_cockpit
                         valContrast = Conversions.ToDouble(this.PARA[2]);
                     }
 
-                    long iBLoop11 = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
-                    for (long iCount = 0; iCount <= iBLoop11; iCount = checked(iCount + 1L))
+                    long iBLoop = Conversions.ToLong(Operators.SubtractObject(NewLateBinding.LateGet(this.SelectedItems, null, "count", new object[0], null, null, null), 1));
+                    for (long iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1L))
                     {
                         OPERATION_PARA = Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null));
                         string fileExt = System.IO.Path.GetExtension(OPERATION_PARA);
@@ -2559,14 +2556,12 @@ namespace windows_cockpit
             string LC_IN_TEXT = Strings.LCase(INPUT_TEXT);
             int LOOP01_MAX = Strings.Len(LC_IN_TEXT);
             int LOOP01_COUNT = 1;
-            int LOOP01_MAX2 = checked(LOOP01_MAX);
-            while (LOOP01_COUNT <= LOOP01_MAX2)
+            while (LOOP01_COUNT <= LOOP01_MAX)
             {
                 replaceChar = Strings.Mid(LC_IN_TEXT, LOOP01_COUNT, 1);
                 int LOOP02_MAX = Strings.Len(reverseSearch);
                 int LOOP02_COUNT = 1;
-                int LOOP02_MAX2 = checked(LOOP02_MAX);
-                while (LOOP02_COUNT <= LOOP02_MAX2)
+                while (LOOP02_COUNT <= LOOP02_MAX)
                 {
                     if (Operators.CompareString(replaceChar, Strings.Mid(reverseSearch, LOOP02_COUNT, 1), false) == 0)
                     {

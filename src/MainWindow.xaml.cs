@@ -270,7 +270,7 @@ namespace windows_cockpit
         {
             // The heading repeats the action code from argument 1, so INPUT_ARGS must already be
             // set before this is called.
-            this.ERROR_TEXT_A.Text = Conversions.ToString(Operators.ConcatenateObject("ERROR ", ((string[])this.INPUT_ARGS).ElementAtOrDefault(1)));
+            this.ERROR_TEXT_A.Text = "ERROR " + ((string[])this.INPUT_ARGS).ElementAtOrDefault(1);
             this.ERROR_TEXT_B.Text = EX_MSG;
             this.ShowInTaskbar = true;
             double height = System.Windows.SystemParameters.WorkArea.Height;
@@ -405,7 +405,7 @@ namespace windows_cockpit
             {
                 this.GET_SELECTED_CLIPBOARD_TEXT();
                 this.PARA[1] = Conversions.ToString(this.SelectedItems);
-                this.PARA[2] = Conversions.ToString(Interaction.InputBox("Input Pattern:", "Pattern Replace", "", -1, -1));
+                this.PARA[2] = Interaction.InputBox("Input Pattern:", "Pattern Replace", "", -1, -1);
                 try
                 {
                     // An empty pattern, or a cancelled dialog, ends the action without any
@@ -417,7 +417,7 @@ namespace windows_cockpit
                     // The replacement is always empty, so every match of the pattern is deleted
                     // from the clipboard text.
                     this.SelectedItems = this.REG_EX(this.PARA[1], this.PARA[2], "");
-                    PARA[1] = Conversions.ToString(Interaction.InputBox("Replaced Text:", "Pattern Replace", Conversions.ToString(this.SelectedItems), -1, -1));
+                    PARA[1] = Interaction.InputBox("Replaced Text:", "Pattern Replace", Conversions.ToString(this.SelectedItems), -1, -1);
                 }
                 catch (System.Exception ex)
                 {
@@ -432,12 +432,12 @@ namespace windows_cockpit
             {
                 // PARA[1] and PARA[2] are overwritten here with the pattern and its replacement,
                 // so the command-line values are not used by the rename.
-                this.PARA[1] = Conversions.ToString(Interaction.InputBox("Input Pattern (e.g. [0-9]+):", "Pattern Replace", "[0-9]+", -1, -1));
+                this.PARA[1] = Interaction.InputBox("Input Pattern (e.g. [0-9]+):", "Pattern Replace", "[0-9]+", -1, -1);
                 if (Operators.CompareString(this.PARA[1], "", false) == 0)
                 {
                     return;
                 }
-                this.PARA[2] = Conversions.ToString(Interaction.InputBox("Replace with (e.g. XXX):", "Pattern Replace", "XXX", -1, -1));
+                this.PARA[2] = Interaction.InputBox("Replace with (e.g. XXX):", "Pattern Replace", "XXX", -1, -1);
                 this.GET_SELECTED_CLIPBOARD_FILES();
                 this.RENAME_FILE_FOLDER_NAMES();
             }
@@ -483,7 +483,7 @@ namespace windows_cockpit
 
             if (INPUT_CODE == "IMAGE_RESIZE_HEIGHT")
             {
-                this.PARA[1] = Conversions.ToString(Interaction.InputBox("Input Height in Pixel:", "Image Height", "1080", -1, -1));
+                this.PARA[1] = Interaction.InputBox("Input Height in Pixel:", "Image Height", "1080", -1, -1);
                 if (Operators.CompareString(this.PARA[1], "", false) == 0)
                 {
                     return;
@@ -495,7 +495,7 @@ namespace windows_cockpit
 
             if (INPUT_CODE == "IMAGE_RESIZE_WIDTH")
             {
-                this.PARA[1] = Conversions.ToString(Interaction.InputBox("Input Width in Pixel:", "Image Width", "1080", -1, -1));
+                this.PARA[1] = Interaction.InputBox("Input Width in Pixel:", "Image Width", "1080", -1, -1);
                 if (Operators.CompareString(this.PARA[1], "", false) == 0)
                 {
                     return;
@@ -506,7 +506,7 @@ namespace windows_cockpit
 
             if (INPUT_CODE == "IMAGE_RESIZE_PERCENT")
             {
-                this.PARA[1] = Conversions.ToString(Interaction.InputBox("Input Resize Percentage:", "Image Resize Percentage", "50", -1, -1));
+                this.PARA[1] = Interaction.InputBox("Input Resize Percentage:", "Image Resize Percentage", "50", -1, -1);
                 if (Operators.CompareString(this.PARA[1], "", false) == 0)
                 {
                     return;
@@ -525,7 +525,7 @@ namespace windows_cockpit
             {
                 // The format must be exactly four comma-separated integers; IMAGE_RESIZE checks
                 // the count and converts each part.
-                this.PARA[1] = Conversions.ToString(Interaction.InputBox("Input Crop Offest here: left, top, right, bottom", "Image Crop", "100, 100, 100, 100", -1, -1));
+                this.PARA[1] = Interaction.InputBox("Input Crop Offest here: left, top, right, bottom", "Image Crop", "100, 100, 100, 100", -1, -1);
                 if (Operators.CompareString(this.PARA[1], "", false) == 0)
                 {
                     return;
@@ -538,12 +538,12 @@ namespace windows_cockpit
             {
                 // PARA[2] holds the fill colour in any form MagickColor accepts, such as
                 // "#FFFFFF".
-                this.PARA[2] = Conversions.ToString(Interaction.InputBox("Insert Color for Extending:", "Extend Color", "#FFFFFF", -1, -1));
+                this.PARA[2] = Interaction.InputBox("Insert Color for Extending:", "Extend Color", "#FFFFFF", -1, -1);
                 if (Operators.CompareString(this.PARA[2], "", false) == 0)
                 {
                     return;
                 }
-                this.PARA[1] = Conversions.ToString(Interaction.InputBox("Input Extent Offest here: width, height, pos-x, pos-y", "Image Extend", "300, 300, 200, 200", -1, -1));
+                this.PARA[1] = Interaction.InputBox("Input Extent Offest here: width, height, pos-x, pos-y", "Image Extend", "300, 300, 200, 200", -1, -1);
                 if (Operators.CompareString(this.PARA[1], "", false) == 0)
                 {
                     return;
@@ -554,7 +554,7 @@ namespace windows_cockpit
 
             if (INPUT_CODE == "IMAGE_ROTATE")
             {
-                this.PARA[1] = Conversions.ToString(Interaction.InputBox("Input rotation degree:", "Image Rotate", "90", -1, -1));
+                this.PARA[1] = Interaction.InputBox("Input rotation degree:", "Image Rotate", "90", -1, -1);
                 if (Operators.CompareString(this.PARA[1], "", false) == 0)
                 {
                     return;
@@ -565,8 +565,8 @@ namespace windows_cockpit
 
             if (INPUT_CODE == "IMAGE_BRIGHT")
             {
-                this.PARA[1] = Conversions.ToString(Interaction.InputBox("Input Brightness (-99 to 99):", "Image Brightness", "0", -1, -1));
-                PARA[2] = Conversions.ToString(Interaction.InputBox("Input Contrast (-99 to 99):", "Image Contrast", "0", -1, -1));
+                this.PARA[1] = Interaction.InputBox("Input Brightness (-99 to 99):", "Image Brightness", "0", -1, -1);
+                PARA[2] = Interaction.InputBox("Input Contrast (-99 to 99):", "Image Contrast", "0", -1, -1);
                 // The action is cancelled only when both values are empty; one empty value is
                 // later treated as 0.
                 if (Operators.CompareString(this.PARA[1], "", false) == 0 & Operators.CompareString(PARA[2], "", false) == 0)
@@ -688,7 +688,7 @@ namespace windows_cockpit
             if (INPUT_CODE == "CREATE_CD")
             {
                 // The directory name is asked first so that cancelling skips the clipboard read.
-                this.PARA[2] = Conversions.ToString(Interaction.InputBox("Input directory name", "Directory Name", "", -1, -1));
+                this.PARA[2] = Interaction.InputBox("Input directory name", "Directory Name", "", -1, -1);
                 if (Operators.CompareString(this.PARA[2], "", false) == 0)
                 {
                     return;
@@ -714,7 +714,7 @@ namespace windows_cockpit
             if (INPUT_CODE == "MAKE_TEXTFILE")
             {
                 this.GET_SELECTED_CLIPBOARD_TEXT();
-                this.PARA[2] = Conversions.ToString(Interaction.InputBox("Input Textfilename:", "Textfile", "", -1, -1));
+                this.PARA[2] = Interaction.InputBox("Input Textfilename:", "Textfile", "", -1, -1);
                 if (Operators.CompareString(this.PARA[2], "", false) == 0)
                 {
                     return;
@@ -1100,7 +1100,7 @@ namespace windows_cockpit
                         PdfPageBase pdfPageBase = doc2.Pages.Add(doc.Pages[i].Size, new Spire.Pdf.Graphics.PdfMargins(0f));
                         doc.Pages[i].CreateTemplate().Draw(pdfPageBase, new System.Drawing.PointF(0f, 0f));
                         string Filepath = Conversions.ToString(Operators.ConcatenateObject(Path.GetDirectoryName(inputStringPDF), "\\"));
-                        string Filename = Conversions.ToString(Path.GetFileNameWithoutExtension(inputStringPDF));
+                        string Filename = Path.GetFileNameWithoutExtension(inputStringPDF);
                         string sFile = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Filepath, Filename), "_page_"), checked(i + 1)), ".pdf"));
                         doc2.SaveToFile(sFile);
                         doc2.Close();
@@ -1129,7 +1129,7 @@ namespace windows_cockpit
                 // The output name is built before the count is checked, so an empty selection
                 // throws here and ends in the catch.
                 string Filepath = Conversions.ToString(Operators.ConcatenateObject(Path.GetDirectoryName(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { 0 }, null))), "\\"));
-                string Filename = Conversions.ToString(Path.GetFileNameWithoutExtension(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { 0 }, null))));
+                string Filename = Path.GetFileNameWithoutExtension(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { 0 }, null)));
                 string SaveInvoiceAs = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Filepath, Filename), "_merge.pdf"));
                 // Exactly one file is rejected; merging requires at least two.
                 if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1, false))
@@ -1158,7 +1158,7 @@ namespace windows_cockpit
 
                 for (var iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1))
                 {
-                    docs[Conversions.ToInteger(Conversion.Val(iCount))] = new PdfDocument(NewLateBinding.LateIndexGet(SelectedItems, new object[]
+                    docs[iCount] = new PdfDocument(NewLateBinding.LateIndexGet(SelectedItems, new object[]
                     {
                         iCount
                     }, null).ToString());
@@ -1168,7 +1168,7 @@ namespace windows_cockpit
                 for (var iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1))
                 {
                     // The page range is inclusive: 0 to Count-1 copies every page.
-                    doc.InsertPageRange(docs[Conversions.ToInteger(Conversion.Val(iCount))], 0, checked(docs[Conversions.ToInteger(Conversion.Val(iCount))].Pages.Count - 1));
+                    doc.InsertPageRange(docs[iCount], 0, checked(docs[iCount].Pages.Count - 1));
                 }
 
                 doc.SaveToFile(SaveInvoiceAs);
@@ -1515,7 +1515,7 @@ namespace windows_cockpit
                 for (var iCount = 0; iCount <= iBLoop; iCount = checked(iCount + 1))
                 {
                     string Filepath = Conversions.ToString(Operators.ConcatenateObject(Path.GetDirectoryName(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null))), "\\"));
-                    string Filename = Conversions.ToString(Path.GetFileNameWithoutExtension(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null))));
+                    string Filename = Path.GetFileNameWithoutExtension(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null)));
                     string EXTRACT_PATH = Conversions.ToString(Operators.ConcatenateObject(Filepath, Filename));
                     // CreateDirectory succeeds even if the folder exists. ExtractToDirectory
                     // throws if a file of the same name is already there.
@@ -1547,7 +1547,7 @@ namespace windows_cockpit
                 var zipFile = new Ionic.Zip.ZipFile();
 
                 string Filepath = Conversions.ToString(Operators.ConcatenateObject(Path.GetDirectoryName(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { 0 }, null))), "\\"));
-                string Filename = Conversions.ToString(Path.GetFileNameWithoutExtension(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { 0 }, null))));
+                string Filename = Path.GetFileNameWithoutExtension(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { 0 }, null)));
                 OUTPUT = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Filepath, Filename), ".zip"));
 
                 bool _IsDirectory;
@@ -1565,7 +1565,7 @@ namespace windows_cockpit
                         string[] foldernamesplit = Strings.Split(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { iCount }, null)), @"\", -1, CompareMethod.Binary);
                         // The last path segment is the folder name; a path ending in "\" would
                         // give an empty segment.
-                        string foldername = foldernamesplit[Information.UBound((Array)foldernamesplit, 1)];
+                        string foldername = foldernamesplit[Information.UBound(foldernamesplit, 1)];
                         zipFile.AddDirectory(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { iCount }, null)), foldername);
                         ACTIV = true;
                     }
@@ -1606,7 +1606,7 @@ namespace windows_cockpit
                     if (System.IO.Directory.Exists(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { iCount }, null))))
                     {
                         string[] foldernamesplit = Strings.Split(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { iCount }, null)), @"\", -1, CompareMethod.Binary);
-                        string foldername = foldernamesplit[Information.UBound((Array)foldernamesplit, 1)];
+                        string foldername = foldernamesplit[Information.UBound(foldernamesplit, 1)];
                         // The pattern is applied to the whole name, extension included.
                         string ReplaceFoldername = this.REG_EX(foldername, this.PARA[1], this.PARA[2]);
                         string Filepath = Conversions.ToString(Operators.ConcatenateObject(Path.GetDirectoryName(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null))), "\\"));
@@ -1620,7 +1620,7 @@ namespace windows_cockpit
                     else
                     {
                         string[] filenamesplit = Strings.Split(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { iCount }, null)), @"\", -1, CompareMethod.Binary);
-                        string Filename = filenamesplit[Information.UBound((Array)filenamesplit, 1)];
+                        string Filename = filenamesplit[Information.UBound(filenamesplit, 1)];
                         string ReplaceFilename = this.REG_EX(Filename, this.PARA[1], this.PARA[2]);
                         string Filepath = Conversions.ToString(Operators.ConcatenateObject(Path.GetDirectoryName(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { iCount }, null))), "\\"));
                         System.IO.File.Move(Conversions.ToString(NewLateBinding.LateIndexGet(this.SelectedItems, new object[] { iCount }, null)), Conversions.ToString(Operators.ConcatenateObject(Filepath, ReplaceFilename)));
@@ -2015,7 +2015,7 @@ namespace windows_cockpit
 
                             // Only the height is given, so the width scales to keep the aspect
                             // ratio. Example: a 1080-pixel-high image becomes 540 high.
-                            iHeight = checked((int)Math.Round(QResize2.Height / (double)2));
+                            iHeight = checked((int)Math.Round(QResize2.Height / 2.0));
 
                             image.Resize(0, (uint)iHeight);
 
@@ -2094,7 +2094,7 @@ namespace windows_cockpit
                             }
                             // Scales by height, and the width follows. Example: 50 percent of 801
                             // gives 400.5, rounded to 400 by banker's rounding.
-                            iHeight = checked((int)Math.Round(QResize2.Height * iPercent / (double)100));
+                            iHeight = checked((int)Math.Round(QResize2.Height * iPercent / 100.0));
 
                             image.Resize(0, (uint)iHeight);
                             image.Write(outImage);

@@ -2514,13 +2514,9 @@ namespace windows_cockpit
         public void SHELL_EXECUTE(string INPUT_EXE, string INPUT_PARAMETER)
         {
             long HANDLER = 0L;
-            string o = "open";
-
-            string _INPUT_EXE = INPUT_EXE;
-
-            string _INPUT_PARAMETER = INPUT_PARAMETER;
-            string p = null;
-            ShellExecute(HANDLER, ref o, ref _INPUT_EXE, ref _INPUT_PARAMETER, ref p, 1L);
+            string operation = "open";
+            string directory = null;
+            ShellExecute(HANDLER, ref operation, ref INPUT_EXE, ref INPUT_PARAMETER, ref directory, 1L);
         }
 
         /// <summary>

@@ -1130,7 +1130,7 @@ namespace windows_cockpit
                 // throws here and ends in the catch.
                 string Filepath = Conversions.ToString(Operators.ConcatenateObject(Path.GetDirectoryName(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { 0 }, null))), "\\"));
                 string Filename = Path.GetFileNameWithoutExtension(Conversions.ToString(NewLateBinding.LateIndexGet(SelectedItems, new object[] { 0 }, null)));
-                string SaveInvoiceAs = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Filepath, Filename), "_merge.pdf"));
+                string SaveMergeAs = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Filepath, Filename), "_merge.pdf"));
                 // Exactly one file is rejected; merging requires at least two.
                 if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateGet(SelectedItems, null, "count", new object[0], null, null, null), 1, false))
                 {
@@ -1171,7 +1171,7 @@ namespace windows_cockpit
                     doc.InsertPageRange(docs[iCount], 0, checked(docs[iCount].Pages.Count - 1));
                 }
 
-                doc.SaveToFile(SaveInvoiceAs);
+                doc.SaveToFile(SaveMergeAs);
                 doc.Close();
                 Array.ForEach(docs, d => d.Close());
             }
@@ -2182,8 +2182,8 @@ namespace windows_cockpit
                             int OriginalWidth = (int)QResize.Width;
                             int OriginalHeight = (int)QResize.Height;
 
-                            string[] offsetCrop = Strings.Split(this.PARA[1], ",", -1, CompareMethod.Binary);
-                            if (offsetCrop.Length != 4)
+                            string[] offsetExtend = Strings.Split(this.PARA[1], ",", -1, CompareMethod.Binary);
+                            if (offsetExtend.Length != 4)
                             {
                                 ERROR_MSG("Incorrect Offset Matrix! is needed: +Width, +Height xOffset, yOffset");
                                 return;
@@ -2196,10 +2196,10 @@ namespace windows_cockpit
                             // filled with PARA[2] (black if empty). The original is drawn at the x
                             // and y offset. Example: 1000x800 with "300, 300, 200, 200" gives
                             // 1300x1100 with the image at (200, 200).
-                            using var geometry = checked(new MagickImage(new MagickColor(this.PARA[2]), (uint)(OriginalWidth + Conversions.ToInteger(offsetCrop[0])), (uint)(OriginalHeight + Conversions.ToInteger(offsetCrop[1]))));
-                            geometry.Composite(image, Conversions.ToInteger(offsetCrop[2]), Conversions.ToInteger(offsetCrop[3]), CompositeOperator.SrcOver);
+                            using var canvas = checked(new MagickImage(new MagickColor(this.PARA[2]), (uint)(OriginalWidth + Conversions.ToInteger(offsetExtend[0])), (uint)(OriginalHeight + Conversions.ToInteger(offsetExtend[1]))));
+                            canvas.Composite(image, Conversions.ToInteger(offsetExtend[2]), Conversions.ToInteger(offsetExtend[3]), CompositeOperator.SrcOver);
 
-                            geometry.Write(outImage);
+                            canvas.Write(outImage);
 
                             TaskComplete = true;
 
